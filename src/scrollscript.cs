@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class ScrollScript : MonoBehaviour {
+	public Vector2 initialPosition = new Vector3(0, 0);
+	public Vector2 finalPosition = new Vector3(0, 0);
+
+	/// <summary>
+	/// Scrolls by Util.Velocidade; negative speed moves it down until finalPosition.y, then it
+	/// wraps to initialPosition keeping z.
+	/// </summary>
+	void Update () {
+		this.transform.position += new Vector3(0f, Util.Velocidade * Time.deltaTime, 0f);
+		if (this.transform.position.y <= finalPosition.y) {
+			this.transform.position = new Vector3(initialPosition.x, initialPosition.y, this.transform.position.z);
+		}
+	}
+}
