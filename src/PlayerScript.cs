@@ -32,6 +32,21 @@ public class PlayerScript : MonoBehaviour {
 	}
 	
 	/// <summary>
+	/// Turns the swipes and taps of this frame into velocities and a fire, at most once per timeToFire.
+	/// </summary>
+	private void Update () {
+		teclas pressionadas = VirtualInput.TeclasPressionadas();
+		this.horizontalVelocity = (pressionadas & teclas.Left) != 0 ? -1 : (pressionadas & teclas.Right) != 0 ? 1 : 0;
+		this.verticalVelocity = (pressionadas & teclas.Down) != 0 ? -1 : (pressionadas & teclas.Up) != 0 ? 1 : 0;
+		if ((pressionadas & teclas.Fire) != 0 && this.CanFire <= 0)
+		{
+			if (HasFired != null)
+				HasFired();
+			this.CanFire = timeToFire;
+		}
+	}
+
+	/// <summary>
 	/// Everything here is skipped once the game is over, so the player freezes in place.
 	/// </summary>
 	private void FixedUpdate () {
