@@ -14,7 +14,10 @@ public static class Program
 		Engine.LoadLevel(args.Length > 0 ? args[0] : "splash");
 		string line;
 		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
-			Commands.Run(line);
+		{
+			try { Commands.Run(line); }
+			catch (Exception e) { Console.WriteLine("Error: " + line + ": " + e.Message); }
+		}
 		return 0;
 	}
 }
