@@ -94,9 +94,11 @@ namespace UnityEngine
 			}
 			Each("Update");
 			foreach (var mb in Scripts(false))
+			{
 				foreach (var co in mb.routines.ToList())
 					if (!co.done && co.Due && mb.gameObject.activeInHierarchy && !mb.destroyed) co.Step();
-			foreach (var mb in Scripts(false)) mb.routines.RemoveAll(c => c.done);
+				mb.routines.RemoveAll(c => c.done);
+			}
 			Each("LateUpdate");
 			foreach (var e in animatorEvents.Where(e => e.Key <= time + 1e-6).ToList()) { animatorEvents.Remove(e); e.Value(); }
 			if (!AudioListener.pause)
@@ -135,7 +137,7 @@ namespace UnityEngine
 
 		static void Each(string message)
 		{
-			foreach (var mb in Scripts(true)) if (mb.started && mb.enabled && mb.gameObject.activeInHierarchy) Send(mb, message);
+			foreach (var mb in Scripts(true)) if (mb.started) Send(mb, message);
 		}
 
 		/// <summary>Sends a message to every script on the object, active or not (host-side).</summary>
