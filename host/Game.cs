@@ -206,7 +206,7 @@ public static partial class Scenes
 		var crouch = Wire(zone.AddComponent<CrouchScript>(), "gateCollider", Box(wall, 5.4f, 0.4f, false));
 		var gate = Node("WallGate", room.gameObject, 0, 2.5f);
 		Picture(gate, "gate_closed", 5.4f, 0.5f);
-		Wire(room, "lever1", Lever("WallLever", room, 1.8f, -0.5f), "gateCollider", Box(gate, 5.4f, 0.5f, false), "wallCollider", crouch);
+		Wire(room, "lever1", Lever("WallLever", room, 1.8f, 1.6f), "gateCollider", Box(gate, 5.4f, 0.5f, false), "wallCollider", crouch);
 		return Engine.Prefab(room);
 	}
 

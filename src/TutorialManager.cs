@@ -41,9 +41,8 @@ public class TutorialManager : MonoBehaviour
             }
         }
 
-        // Assumes the current challenge is a GateChallenge; any other type makes the cast give
-        // null and LeverList throws.
-        if (!clickShown && !levelGenerator.DesafioResolvido)
+        // Only a gate room has levers to point at.
+        if (!clickShown && !levelGenerator.DesafioResolvido && levelGenerator.DesafioAtual is GateChallenge)
         {
             // Pega o primeiro que está ativo
             LeverScript[] leverList = (levelGenerator.DesafioAtual as GateChallenge).LeverList;

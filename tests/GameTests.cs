@@ -184,6 +184,18 @@ public class GameTests : Harness
 	}
 
 	[Fact]
+	public void TutorialTurnedOffInPlayPointsAtNoLeverOfAnotherRoom()
+	{
+		var level = StartGame(true);
+		SetField(level, "challengePrefabs", ((Challenge[])Field(level, "challengePrefabs")).OfType<WallChallenge>().ToArray());
+		Run("wait 2", "click MovementOk", "key escape", "wait 0.1", "toggle ShowTutorial off", "key escape", "wait 15");
+		Assert.IsType<WallChallenge>(level.DesafioAtual);
+		Assert.False(level.DesafioResolvido);
+		Assert.False(Find("ClickTutorial").activeSelf);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
 	public void TheSpawnerDropsAPowerUpOrObstacleEveryFewSecondsAfterFive()
 	{
 		StartGame(false);

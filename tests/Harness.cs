@@ -15,7 +15,7 @@ using Xunit;
 /// </summary>
 public abstract class Harness : IDisposable
 {
-	static readonly string prefsFile = Path.Combine(Path.GetTempPath(), "pororoca-tests-" + Environment.ProcessId, "playerprefs.txt");
+	static readonly string prefsFile = Path.Combine(Path.GetTempPath(), "river-runner-tests-" + Environment.ProcessId, "playerprefs.txt");
 	readonly TextWriter console = Console.Out;
 	protected readonly StringWriter log = new StringWriter();
 	static readonly Dictionary<FieldInfo, object> statics = new[] { typeof(Util), typeof(ApplicationModel), typeof(VirtualInput), typeof(FB) }

@@ -118,19 +118,21 @@ public class RoomTests : Harness
 	}
 
 	[Fact]
-	public void WallIsPassedCrouchingAndItsLeverOpensTheGate()
+	public void WallIsPassedCrouchingAndTheLeverPastItOpensTheGate()
 	{
 		var room = ReachRoom<WallChallenge>();
 		var player = Find("Player");
 		var wall = (Collider2D)Field(Find("CrouchZone").GetComponent<CrouchScript>(), "gateCollider");
-		Run("move Player 0 -0.5", "wait 0.04", "tap");
+		Run("swipe up 0.3", "wait 0.04", "tap");
 		Assert.False(wall.enabled);
 		Assert.False(player.GetComponent<Collider2D>().enabled);
 		Assert.True(player.GetComponent<Animator>().GetBool("IsCrouching"));
-		Run("wait 0.5", "tap");
+		Run("swipe up 1.5", "tap");
+		Assert.True(player.GetComponent<Collider2D>().bounds.min.y > wall.bounds.max.y);
 		Assert.True(wall.enabled && player.GetComponent<Collider2D>().enabled);
-		MoveTo(Find("WallLever").transform);
-		Run("wait 0.5", "tap");
+		Assert.False(player.GetComponent<Animator>().GetBool("IsCrouching"));
+		Run("swipe right 0.9", "tap");
+		Assert.True(Find("WallLever").GetComponent<LeverScript>().IsPressed);
 		Assert.False(Find("WallGate").GetComponent<Collider2D>().enabled);
 		Assert.False(Find("WallGate").GetComponent<SpriteRenderer>().enabled);
 		Assert.True(wall.enabled && player.GetComponent<Collider2D>().enabled);
