@@ -10,11 +10,8 @@ public class RoomTests : Harness
 	/// <summary>Plays a run whose only room is T until the room stops on screen.</summary>
 	T ReachRoom<T>() where T : Challenge
 	{
-		ApplicationModel.ShowTutorial = false;
-		Restart("game");
-		level = Get<LevelGenerator>("Level");
+		StartRun();
 		SetField(level, "challengePrefabs", Prefab<T>());
-		Run("wait 0.04");
 		for (int i = 0; i < 1000 && level.DesafioResolvido; i++) Engine.Frame();
 		Assert.False(level.DesafioResolvido);
 		return Assert.IsType<T>(level.DesafioAtual);
