@@ -25,7 +25,7 @@ namespace UnityEngine
 			get
 			{
 				return enabled && gameObject.activeInHierarchy && gameObject.inScene
-					&& Engine.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Camera>()).Any(c => c.enabled && Engine.Overlap(c.View, bounds));
+					&& Engine.Active<Camera>().Any(c => c.enabled && Engine.Overlap(c.View, bounds));
 			}
 		}
 	}

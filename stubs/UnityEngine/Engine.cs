@@ -102,7 +102,7 @@ namespace UnityEngine
 			Each("LateUpdate");
 			foreach (var e in animatorEvents.Where(e => e.Key <= time + 1e-6).ToList()) { animatorEvents.Remove(e); e.Value(); }
 			if (!AudioListener.pause)
-				foreach (var source in scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<AudioSource>()).ToList()) source.Advance(FrameTime);
+				foreach (var source in Active<AudioSource>().ToList()) source.Advance(FrameTime);
 			while (destroyQueue.Count > 0)
 			{
 				var obj = destroyQueue[0];
@@ -126,6 +126,9 @@ namespace UnityEngine
 				foreach (var mb in go.components.OfType<MonoBehaviour>().ToList())
 					if (go.activeInHierarchy && !mb.destroyed && (!enabledOnly || mb.enabled)) yield return mb;
 		}
+
+		/// <summary>The components of that type on the scene's active objects.</summary>
+		internal static IEnumerable<T> Active<T>() { return scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()); }
 
 		static void RunStarts()
 		{
@@ -218,7 +221,7 @@ namespace UnityEngine
 		/// <summary>After each fixed step: overlapping enabled colliders of active objects are contacts.</summary>
 		static void Contacts()
 		{
-			var colliders = scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
+			var colliders = Active<Collider2D>().Where(c => c.enabled).ToList();
 			var now = new HashSet<Tuple<Collider2D, Collider2D>>();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
