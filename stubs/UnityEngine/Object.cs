@@ -49,14 +49,7 @@ namespace UnityEngine
 
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 
-		public static Object FindObjectOfType(Type type)
-		{
-			foreach (var go in Engine.scene)
-				if (go.activeInHierarchy)
-					foreach (var c in go.components)
-						if (type.IsInstanceOfType(c)) return c;
-			return null;
-		}
+		public static Object FindObjectOfType(Type type) { return Engine.Active<Component>().FirstOrDefault(type.IsInstanceOfType); }
 	}
 
 	public sealed class GameObject : Object
