@@ -82,10 +82,7 @@ public class BuildTests : Harness
 	[Fact]
 	public void ItemsActOnThePlayerAndGoBackToThePool()
 	{
-		ApplicationModel.ShowTutorial = false;
-		Restart("game");
-		Engine.Frame();
-		var level = Get<LevelGenerator>("Level");
+		var level = StartGame(false);
 		var player = Find("Player");
 		level.SpawnItem(ItemType.Fruta, player.transform.position, 0);
 		Engine.Frame();

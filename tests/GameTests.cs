@@ -6,14 +6,6 @@ using Xunit;
 
 public class GameTests : Harness
 {
-	static LevelGenerator StartGame(bool tutorial)
-	{
-		ApplicationModel.ShowTutorial = tutorial;
-		Restart("game");
-		Run("wait 0.1");
-		return Get<LevelGenerator>("Level");
-	}
-
 	static Vector3 PlayerAt { get { return Find("Player").transform.position; } }
 
 	[Fact]

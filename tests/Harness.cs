@@ -41,6 +41,15 @@ public abstract class Harness : IDisposable
 		if (scene != null) Engine.LoadLevel(scene);
 	}
 
+	/// <summary>A new start straight into a run, with the tutorial on or off.</summary>
+	protected static LevelGenerator StartGame(bool tutorial)
+	{
+		ApplicationModel.ShowTutorial = tutorial;
+		Restart("game");
+		Run("wait 0.1");
+		return Get<LevelGenerator>("Level");
+	}
+
 	protected static void Run(params string[] commands) { foreach (var command in commands) Commands.Run(command); }
 
 	protected static GameObject Find(string name) { return Engine.Find(name); }

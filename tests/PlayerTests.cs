@@ -6,9 +6,7 @@ public class PlayerTests : Harness
 	[Fact]
 	public void SwipesSteerThePlayerAndTapsFireAtMostOncePerTimeToFire()
 	{
-		ApplicationModel.ShowTutorial = false;
-		Restart("game");
-		Run("wait 0.1");
+		StartGame(false);
 		var player = Find("Player");
 		var x = player.transform.position.x;
 		Run("swipe right 0.5");

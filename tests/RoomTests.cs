@@ -29,13 +29,7 @@ public class RoomTests : Harness
 		return room;
 	}
 
-	void StartRun()
-	{
-		ApplicationModel.ShowTutorial = false;
-		Restart("game");
-		level = Get<LevelGenerator>("Level");
-		Run("wait 0.04");
-	}
+	void StartRun() { level = StartGame(false); }
 
 	static void MoveTo(Component target)
 	{
