@@ -58,19 +58,9 @@ public abstract class Harness : IDisposable
 
 	protected static string Show(string name) { return Commands.Describe(Engine.Find(name)); }
 
-	protected static object Field(object target, string name) { return FieldInfo(target, name).GetValue(target); }
+	protected static object Field(object target, string name) { return Scenes.FindField(target.GetType(), name).GetValue(target); }
 
-	protected static void SetField(object target, string name, object value) { FieldInfo(target, name).SetValue(target, value); }
-
-	static FieldInfo FieldInfo(object target, string name)
-	{
-		for (var t = target.GetType(); t != null; t = t.BaseType)
-		{
-			var field = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (field != null) return field;
-		}
-		throw new MissingFieldException(name);
-	}
+	protected static void SetField(object target, string name, object value) { Scenes.FindField(target.GetType(), name).SetValue(target, value); }
 
 	public void Dispose()
 	{
