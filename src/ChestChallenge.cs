@@ -40,9 +40,8 @@ public class ChestChallenge : Challenge
 		activeChests = Mathf.Min(chestList.Length, 2 + Mathf.Min(levelGenerator.ChestsChallenges, levelGenerator.GetDificulty(4)));
 		levelGenerator.ChestsChallenges++;
 							   
-		// Slots start at 0, and slot i is set to -1 before drawing, so that index 0 is not seen as
-		// already taken. possiblePositions must hold at least activeChests entries, or this loop
-		// never ends.
+		// Only the slots drawn so far are checked, so index 0 is free until it is drawn.
+		// possiblePositions must hold at least activeChests entries, or this loop never ends.
 		int[] previousList = new int[activeChests];
 		for (int i = 0; i < activeChests; ++i)
 		{
@@ -53,7 +52,7 @@ public class ChestChallenge : Challenge
 			{
 				index = UnityEngine.Random.Range(0, possiblePositions.Length);
 			}
-			while (previousList.Contains(index));
+			while (previousList.Take(i).Contains(index));
 			
 			previousList[i] = index;
 			chestList[i].transform.position = possiblePositions[index].position;

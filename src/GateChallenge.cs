@@ -41,7 +41,7 @@ public class GateChallenge : Challenge
 
         levelGenerator.LeverChallenges++;
 
-        // The -1 placeholder keeps index 0 from counting as taken before it is drawn. The draw
+        // Only the slots drawn so far are checked, so index 0 is free until it is drawn. The draw
         // always ends because total ≤ LeverList.Length.
         for (int i = 0; i < positionsIndex.Length; ++i)
         {
@@ -52,7 +52,7 @@ public class GateChallenge : Challenge
             {
                 index = UnityEngine.Random.Range(0, LeverList.Length);
             }
-            while (positionsIndex.Contains(index));
+            while (positionsIndex.Take(i).Contains(index));
 
 			positionsIndex[i] = index;
         }

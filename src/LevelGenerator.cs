@@ -224,7 +224,7 @@ public class LevelGenerator : MonoBehaviour
 			if (backgroundChallenge != null)
 			{
 				backgroundChallenge.transform.position = new Vector3(0, background.bounds.max.y + backgroundChallenge.bounds.extents.y);
-				foregroundChallenge.transform.position = new Vector3(0, background.bounds.max.y + backgroundChallenge.bounds.extents.y);
+				foregroundChallenge.transform.position = new Vector3(0, background.bounds.max.y + foregroundChallenge.bounds.extents.y);
 				backgroundChallenge.transform.parent = transform;
 				foregroundChallenge.transform.parent = transform;
 			}

@@ -58,16 +58,19 @@ public class MenuScript : MonoBehaviour
 		musicVolume.value=ApplicationModel.MusicVolume;
 
 		vibrate.isOn = ApplicationModel.Vibrate;
-        // Listeners are added on every enable and nothing shown removes them, so repeated enables
-        // stack handlers.
+        // Each listener is removed before it is added, so repeated enables keep one of each.
+        vibrate.onValueChanged.RemoveListener(SetVibration);
         vibrate.onValueChanged.AddListener(SetVibration);
         vibrate.image.sprite = ApplicationModel.Vibrate ? toggleOn : toggleOff;
 
         showTutorial.isOn = ApplicationModel.ShowTutorial;
+        showTutorial.onValueChanged.RemoveListener(SetShowTutorial);
         showTutorial.onValueChanged.AddListener(SetShowTutorial);
         showTutorial.image.sprite = ApplicationModel.ShowTutorial ? toggleOn : toggleOff;
 
+        sfxVolume.onValueChanged.RemoveListener(SetSfxVolume);
         sfxVolume.onValueChanged.AddListener(SetSfxVolume);
+        musicVolume.onValueChanged.RemoveListener(SetMusicVolume);
         musicVolume.onValueChanged.AddListener(SetMusicVolume);
     }
 

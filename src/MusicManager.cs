@@ -156,8 +156,8 @@ public class MusicManager : MonoBehaviour
     public void UpdateMusicVolume()
     {
         // The music level is the global MusicVolume scaled by this track's volume, so 0.8 * 1
-        // gives 0.8.
-        audio.volume = ApplicationModel.MusicVolume * _volume;
+        // gives 0.8. It is set on the source of the current track, the one last faded in.
+        SourceAumentar.volume = ApplicationModel.MusicVolume * _volume;
     }
 
     public void PlaySfx(AudioClip clip)

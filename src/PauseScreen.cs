@@ -40,14 +40,17 @@ public class PauseScreen : MonoBehaviour {
 		this.sfxVolume.value = ApplicationModel.SfxVolume;
 		this.musicVolume.value = ApplicationModel.MusicVolume;
 		this.vibrate.isOn = ApplicationModel.Vibrate;
-		// Listeners are added on every enable and never removed, so after n openings each change
-		// runs its handler n times.
+		// Each listener is removed before it is added, so every opening keeps one of each.
+		this.vibrate.onValueChanged.RemoveListener(this.SetVibration);
 		this.vibrate.onValueChanged.AddListener(this.SetVibration);
 		this.vibrate.image.sprite = ApplicationModel.Vibrate ? toggleOn : toggleOff;
 		this.showTutorial.isOn = ApplicationModel.ShowTutorial;
+		this.showTutorial.onValueChanged.RemoveListener(this.SetShowTutorial);
 		this.showTutorial.onValueChanged.AddListener(this.SetShowTutorial);
 		this.showTutorial.image.sprite = ApplicationModel.ShowTutorial ? toggleOn : toggleOff;
+		this.sfxVolume.onValueChanged.RemoveListener(this.SetSfxVolume);
 		this.sfxVolume.onValueChanged.AddListener(this.SetSfxVolume);
+		this.musicVolume.onValueChanged.RemoveListener(this.SetMusicVolume);
 		this.musicVolume.onValueChanged.AddListener(this.SetMusicVolume);
 		this.gameplayPauseButton.gameObject.SetActive(false);
 	}

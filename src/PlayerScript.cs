@@ -116,14 +116,13 @@ public class PlayerScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Fades toward red and back numBlinks times; the lerp divides by totalTime, not the
-	/// half-period, so with seconds 0.2 each half reaches only about 10% red.
+	/// Fades toward red and back numBlinks times; each half of the period seconds reaches full red.
 	/// </summary>
 	private IEnumerator DoBlinks(int numBlinks, float seconds) {
 		var spriteRenderer = (SpriteRenderer)this.renderer;
 
 		float time = 0;
-		float totalTime = 1f;
+		float totalTime = seconds/2f;
 		Color target = new Color(1,0,0);
 		Color origin = Color.white;
 		for (int i=0; i<numBlinks; i++) {

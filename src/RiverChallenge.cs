@@ -38,11 +38,12 @@ public class RiverChallenge : Challenge
 			{
 				index = UnityEngine.Random.Range(0, possiblePositions.Length);
 			}
-			while (previousList.Contains(index));
+			while (previousList.Take(i).Contains(index));
 			
 			previousList[i] = index;
-			// The handler is added on every enable and removed only when the bridge lowers, so
-			// re-enabling before then stacks handlers.
+			// The handler is taken off before it is added, so re-enabling before the bridge lowers
+			// leaves one handler per button.
+			buttons[i].HasPressed -= this.VerifyButtons;
 			buttons[i].HasPressed += this.VerifyButtons;
 			buttons[i].transform.position = possiblePositions[previousList[i]].position;
 			buttons[i].gameObject.SetActive(true);

@@ -34,17 +34,16 @@ public class Transition : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // delayTime doubles as the fade-in brightness, so with fadeInTime 1 it climbs from black
-        // to white over one second.
+        // The fade-in brightness is delayTime over fadeInTime, climbing from black to white over
+        // fadeInTime seconds.
         if (delayTime <= fadeInTime)
-            ChangeAllComponentsColor(delayTime, delayTime, delayTime);
+            ChangeAllComponentsColor(delayTime / fadeInTime, delayTime / fadeInTime, delayTime / fadeInTime);
         else if (delayTime > fadeInTime && delayTime <= fadeInTime + showingTime)
             ChangeAllComponentsColor(1, 1, 1);
         else if (delayTime > fadeInTime + showingTime && delayTime <= fadeInTime + showingTime + fadeOutTime
             && !string.IsNullOrEmpty(NextScreen))
         {
-            // reverse drops from 1 by deltaTime, so the fade-out length is about one second
-            // whatever fadeOutTime is.
+            // reverse drops from 1 to 0 over fadeOutTime seconds.
             ChangeAllComponentsColor(reverse, reverse, reverse, true);
         }
         else if (!string.IsNullOrEmpty(NextScreen))
@@ -65,7 +64,7 @@ public class Transition : MonoBehaviour
             image.color = new Color(r, g, b);
 
         if (reverseTime)
-            reverse -= Time.deltaTime;
+            reverse -= Time.deltaTime / fadeOutTime;
 
         delayTime += Time.deltaTime;
     }

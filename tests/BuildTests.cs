@@ -98,7 +98,7 @@ public class BuildTests : Harness
 		level.SpawnItem(ItemType.Ruim, player.transform.position, 0);
 		Engine.Frames(0.1f);
 		Assert.True((float)Field(level, "pororocaValue") < wave);
-		Assert.True(player.GetComponent<SpriteRenderer>().color.g < 1f);
+		Assert.True(player.GetComponent<SpriteRenderer>().color.g < 0.5f);
 
 		level.SpawnItem(ItemType.Fruta, new Vector3(2, -5.2f), 1);
 		Engine.Frame();

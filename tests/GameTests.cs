@@ -39,6 +39,9 @@ public class GameTests : Harness
 		Assert.Same(room.Musica, roomMusic.clip);
 		Assert.True(roomMusic.isPlaying);
 		Assert.Equal(1f, roomMusic.volume);
+		Run("key escape", "slider MusicVolume 0.5");
+		Assert.Equal(0.5f, roomMusic.volume, 3);
+		Assert.Equal(0f, Find("MusicManager").audio.volume);
 	}
 
 	[Fact]
