@@ -46,7 +46,6 @@ public class ChestChallenge : Challenge
 		for (int i = 0; i < activeChests; ++i)
 		{
 			int index = -1;
-			previousList[i] = -1;
 			
 			do
 			{

@@ -46,7 +46,6 @@ public class GateChallenge : Challenge
         for (int i = 0; i < positionsIndex.Length; ++i)
         {
             int index = -1;
-			positionsIndex[i] = -1;
 
             do
             {

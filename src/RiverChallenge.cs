@@ -32,7 +32,6 @@ public class RiverChallenge : Challenge
 		for (int i = 0; i < activeButtons; ++i)
 		{
 			int index = -1;
-			previousList[i] = -1;
 			
 			do
 			{
