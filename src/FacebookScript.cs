@@ -103,6 +103,7 @@ public class FacebookScript : MonoBehaviour {
 			{
 				isConnected = true;
 			}
+			tempWWW.Dispose();
 			
 		}
 		return isConnected;

@@ -60,6 +60,7 @@ namespace UnityEngine
 		public WWW(string url) { this.url = url; }
 		public bool isDone { get { return false; } }
 		public string error { get { return null; } }
+		public void Dispose() { }
 	}
 
 	public static class Handheld
