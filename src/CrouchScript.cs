@@ -60,11 +60,11 @@ public class CrouchScript : MonoBehaviour
         // Only the first player to enter is tracked while it stays inside.
         if (other.gameObject.tag == "Player" && colidedPlayer == null)
         {
-            PlayerScript middlePlayer = other.GetComponentInChildren<PlayerScript>();
+            PlayerScript player = other.GetComponentInChildren<PlayerScript>();
 
-            this.colidedPlayer = middlePlayer;
+            this.colidedPlayer = player;
 
-            middlePlayer.HasFired += this.doPress;
+            player.HasFired += this.doPress;
         }
     }
 
@@ -74,11 +74,11 @@ public class CrouchScript : MonoBehaviour
         // throw.
         if (other.gameObject.tag == "Player" && colidedPlayer.gameObject == other.gameObject)
         {
-            PlayerScript middlePlayer = other.GetComponentInChildren<PlayerScript>();
+            PlayerScript player = other.GetComponentInChildren<PlayerScript>();
 
             this.colidedPlayer = null;
 
-            middlePlayer.HasFired -= this.doPress;
+            player.HasFired -= this.doPress;
         }
     }
 }

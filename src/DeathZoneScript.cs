@@ -34,10 +34,10 @@ public class DeathZoneScript : MonoBehaviour {
 
 				// The score goes to Facebook only when SaveKM returns true.
 				if(BestScore.SaveKM(Util.distanciaPercorrida)) {
-					var g = (FacebookScript)FindObjectOfType(typeof(FacebookScript));
-					if(g)
+					var facebook = (FacebookScript)FindObjectOfType(typeof(FacebookScript));
+					if(facebook)
 					{
-						StartCoroutine(g.PostScore());
+						StartCoroutine(facebook.PostScore());
 					}
 				}
 

@@ -27,10 +27,10 @@ public class GameOverScreen : MonoBehaviour {
 	{
 		// Facebook button stays disabled unless a connection check passes.
 		if (btnFacebook != null) {
-			Button ba = btnFacebook.GetComponent<Button> ();
-			ba.interactable = false;
+			Button button = btnFacebook.GetComponent<Button> ();
+			button.interactable = false;
 			if (FacebookScript.CheckFacebookConnection ()) {
-				ba.interactable = true;
+				button.interactable = true;
 			}
 		}
 		yield return null;

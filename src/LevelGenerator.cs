@@ -602,14 +602,14 @@ public class LevelGenerator : MonoBehaviour
 	public int GetDificulty(int? max=null)
 	{
 		// Whole difficulty level, capped at max when one is given.
-		int GetDificulty = Mathf.FloorToInt(Dificuldade);
+		int nivel = Mathf.FloorToInt(Dificuldade);
 
 		if(max != null)
 		{
-			GetDificulty = GetDificulty > max.Value ? max.Value : GetDificulty;
+			nivel = nivel > max.Value ? max.Value : nivel;
 		}
 
-		return GetDificulty;
+		return nivel;
 	}
 
 	#endregion

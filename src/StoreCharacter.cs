@@ -13,13 +13,13 @@ public class StoreCharacter : MonoBehaviour {
 	// Use this for initialization
 	void Awake () {
 		characters = new List<StoreCharacterProperties> ();
-		StoreCharacterProperties[] aux = Resources.LoadAll<StoreCharacterProperties> (pathStoreCharacter);
-		foreach (StoreCharacterProperties c in aux) {
-			StoreCharacterProperties o = Instantiate(c) as StoreCharacterProperties;
-			o.transform.SetParent(this.gameObject.transform, false);
+		StoreCharacterProperties[] prefabs = Resources.LoadAll<StoreCharacterProperties> (pathStoreCharacter);
+		foreach (StoreCharacterProperties prefab in prefabs) {
+			StoreCharacterProperties character = Instantiate(prefab) as StoreCharacterProperties;
+			character.transform.SetParent(this.gameObject.transform, false);
 			// Back reference lets a character refresh all others after selection.
-			o.store = this;
-			characters.Add(o);
+			character.store = this;
+			characters.Add(character);
 		}		
 	}
 	

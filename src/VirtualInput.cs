@@ -27,7 +27,7 @@ public class VirtualInput : MonoBehaviour
 
     public static teclas TeclasPressionadas()
     {
-        teclas RetVal = teclas.Nenhuma;
+        teclas pressionadas = teclas.Nenhuma;
 
         if (Input.touchCount > 0)
         {
@@ -48,19 +48,19 @@ public class VirtualInput : MonoBehaviour
 
                 if (posicao != Vector2.zero)
                 {
-                    if (posicao.x > precisao) RetVal |= teclas.Right;
-                    if (posicao.x < -precisao) RetVal |= teclas.Left;
+                    if (posicao.x > precisao) pressionadas |= teclas.Right;
+                    if (posicao.x < -precisao) pressionadas |= teclas.Left;
 
-                    if (posicao.y > precisao) RetVal |= teclas.Up;
-                    if (posicao.y < -precisao) RetVal |= teclas.Down;
+                    if (posicao.y > precisao) pressionadas |= teclas.Up;
+                    if (posicao.y < -precisao) pressionadas |= teclas.Down;
 
-                    ultimasTeclas = RetVal;
+                    ultimasTeclas = pressionadas;
                 }
                 else
                 {
                     // A still finger during Moved repeats the last direction instead of giving
                     // none.
-                    RetVal = ultimasTeclas;
+                    pressionadas = ultimasTeclas;
                 }
             }
             else if (t.phase == TouchPhase.Ended)
@@ -69,11 +69,11 @@ public class VirtualInput : MonoBehaviour
                 if (eventoAnterior == TouchPhase.Began)
                 {
                     eventoAnterior = TouchPhase.Ended;
-                    RetVal = teclas.Fire;
+                    pressionadas = teclas.Fire;
                 }
             }
         }
 
-        return RetVal;
+        return pressionadas;
     }
 }
