@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class BackgroundTile : MonoBehaviour 
 {
-	#region MonoBehaviour Fucntions
+	#region MonoBehaviour Functions
 
 	// Use this for initialization
 	void Start ()

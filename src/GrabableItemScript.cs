@@ -18,11 +18,8 @@ public class GrabableItemScript : MonoBehaviour
     {
         if (other.gameObject.tag == "Player" && colidedPlayer == null)
         {
-            // This local hides the field; the next line copies it into the field, which blocks any
-            // later pickup.
-            PlayerScript colidedPlayer = other.GetComponentInChildren<PlayerScript>();
-
-            this.colidedPlayer = colidedPlayer;
+            // Keeping the player in the field blocks any later pickup.
+            colidedPlayer = other.GetComponentInChildren<PlayerScript>();
 
             transform.position = colidedPlayer.transform.position;
             // Subtracting -0.8 moves the item 0.8 units above the player.

@@ -229,7 +229,7 @@ public class LevelGenerator : MonoBehaviour
 				foregroundChallenge.transform.parent = transform;
 			}
 
-			// Recomputed after positioning because the value at 182 used the challenge's bounds
+			// Recomputed after positioning because the value set above used the challenge's bounds
 			// before it was moved.
 			if (distanciaParaCriarDesafio < 0)
 			{
@@ -594,7 +594,7 @@ public class LevelGenerator : MonoBehaviour
 			time += Time.deltaTime;
 			float diff = Mathf.Lerp(0, remainingForce, Time.deltaTime);
 			remainingForce -= diff;
-			pororocaValue -= diff; ;
+			pororocaValue -= diff;
 			yield return null;
 		}
 	}

@@ -127,7 +127,7 @@ public class PlayerScript : MonoBehaviour {
 		Color origin = Color.white;
 		for (int i=0; i<numBlinks; i++) {
 			// Traveling to color
-			while(time < seconds/2f) {
+			while(time < totalTime) {
 				time += Time.deltaTime;
 				spriteRenderer.color = Color.Lerp(origin, target, time / totalTime);
 				yield return null;

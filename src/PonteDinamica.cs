@@ -50,12 +50,11 @@ public class PonteDinamica : MonoBehaviour {
 			for (int i = 0; i < puzzle_caixas.GetLength(1); i++)
 			{
 				var posicaoCaixa = new Vector3(initialX + (a * incrementoX),initialY + (i * incrementoY), 5);
-				GameObject caixa2 = null;
 				if (puzzle_caixas[a,i])
 				{
-					caixa2 = Instantiate(caixa, posicaoCaixa, Quaternion.identity) as GameObject;
-					caixa2.name = string.Format("caixa{0}-{1}", a, i);
-					caixa2.transform.parent = this.gameObject.transform;
+					GameObject novaCaixa = Instantiate(caixa, posicaoCaixa, Quaternion.identity) as GameObject;
+					novaCaixa.name = string.Format("caixa{0}-{1}", a, i);
+					novaCaixa.transform.parent = this.gameObject.transform;
 				}
 			}
 		}
@@ -74,30 +73,30 @@ public class PonteDinamica : MonoBehaviour {
 				// Rows also use the 0.64 step, so tile a-i sits at (-1.92 + 0.64a, 0.64i); tile
 				// 6-3 is at (1.92, 1.92).
 				var posicaoPonte = new Vector3(initialX + (a * incrementoX),initialY + (i * incrementoX), 5);
-				GameObject ponte2 = null;
+				GameObject celula;
 				if (puzzle[a,i])
 				{
-					ponte2 = Instantiate(this.ponte, posicaoPonte, Quaternion.identity) as GameObject;
+					celula = Instantiate(this.ponte, posicaoPonte, Quaternion.identity) as GameObject;
 					// The "a-i" name is how BuracoScript finds this tile below.
-					ponte2.name = a + "-" + i;
+					celula.name = a + "-" + i;
 					if (i == 0)
 					{
 						// The bottom row bridge is a trigger so it does not block on contact.
-						ponte2.GetComponentInChildren<Collider2D>().isTrigger = true;
+						celula.GetComponentInChildren<Collider2D>().isTrigger = true;
 					}
 					else if (i > 0 && i < puzzle.GetLength(1))
 					{
 						// Upper bridge tiles have their collider turned off through BuracoScript
 						// by name.
-						BuracoScript.DesabilitaColliderPonte((a) + "-" + (i));
+						BuracoScript.DesabilitaColliderPonte(a + "-" + i);
 					}
 				}
 				else
 				{
-					ponte2 = Instantiate(this.buraco, posicaoPonte, Quaternion.identity) as GameObject;
-					ponte2.name = a + "-" + i;
+					celula = Instantiate(this.buraco, posicaoPonte, Quaternion.identity) as GameObject;
+					celula.name = a + "-" + i;
 				}
-				ponte2.transform.parent = this.gameObject.transform;
+				celula.transform.parent = this.gameObject.transform;
 			}
 		}
 	}

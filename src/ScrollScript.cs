@@ -1,8 +1,8 @@
 using UnityEngine;
 
 public class ScrollScript : MonoBehaviour {
-	public Vector2 initialPosition = new Vector3(0, 0);
-	public Vector2 finalPosition = new Vector3(0, 0);
+	public Vector2 initialPosition = Vector2.zero;
+	public Vector2 finalPosition = Vector2.zero;
 
 	/// <summary>
 	/// Scrolls by Util.Velocidade; negative speed moves it down until finalPosition.y, then it

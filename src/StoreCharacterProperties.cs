@@ -49,7 +49,7 @@ public class StoreCharacterProperties : MonoBehaviour {
 			menuSelecao.SetActive(true);
 			Button b = gameObject.GetComponentInChildren<Button> ();
 			// The chosen character's select button is disabled.
-			b.interactable = escolhido? false : true;
+			b.interactable = !escolhido;
 		} else {
 			menuSelecao.SetActive(false);
 			menuCompra.SetActive(true);
